@@ -49,6 +49,7 @@ public class mapItem : MonoBehaviour
         if(PlayerData.coins>= unlockPrice)
         {
             PlayerPrefs.SetInt("mapid"+idMap, 1);
+            PlayerData.UnlockMaps[idMap] = 1;
             Lock.SetActive(false);
             Menu.checkUnlock = true;
 
