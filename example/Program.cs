@@ -190,9 +190,9 @@ void Build(string name)
     GameObject stone = Prefab(Thing("stone", 0, 0, 1, 1, false));
     stone.AddComponent<Rigidbody>().isKinematic = true;
     stone.AddComponent<Stone>();
-    Thing("stonetrap", 16, 3, 1, 5).AddComponent<StoneWrapper>().Stone = stone.GetComponent<Rigidbody>();
-    Thing("physdisablestone", 26, 1, 1, 1);
-    Thing("jumper", 30, 0.6f, 1, 0.2f);
-    Thing("physdisable", 48, 1, 1, 1);
-    Thing("death", 54, 1, 1, 1);
+    Thing("stonetrap", 24, 3, 1, 5).AddComponent<StoneWrapper>().Stone = stone.GetComponent<Rigidbody>();
+    Thing("physdisablestone", 34, 1, 1, 1);
+    Thing("jumper", 36, 0.6f, 1, 0.2f);
+    Thing("physdisable", 54, 1, 1, 1);
+    Thing("death", 60, 1, 1, 1);
 }

@@ -10,7 +10,7 @@ using Xunit;
 // into screens: [0] the first frame's messages, [1] the Menu, then one a command, each with the next command's messages.
 public class GameTests
 {
-    static readonly string[] Win = { "click Menu LoadScene Map1", "wait 7.4", "key Space", "wait 1", "key Space", "wait 4" };
+    static readonly string[] Win = { "click Menu LoadScene Map1", "wait 8.4", "key Space", "wait 1", "key Space", "wait 3" };
 
     static string Dir(string prefs = "tutor=1")
     {
@@ -75,7 +75,7 @@ public class GameTests
     {
         string dir = Dir();
         string[] screens = Run(dir, Win);
-        Assert.Contains("Level 1 / 5\n  Coins: 5\n  fill 0.63", screens[3]);
+        Assert.Contains("Level 1 / 5\n  Coins: 5\n  fill 0.72", screens[3]);
         Assert.Contains("Level 1 Complete !\n  Score: 70\n  AllCoins: 5\n  RunCoins: +5", screens[7]);
         Assert.DoesNotContain("Particles", string.Concat(screens));
         Assert.Contains("levelInMap0=1\nlevel=1", File.ReadAllText(dir + "/PlayerPrefs.txt"));
@@ -110,30 +110,30 @@ public class GameTests
     public void CoinsAddUpTheJumperThrowsAndDeathOpensItsWindowLater()
     {
         string dir = Dir();
-        string[] screens = Run(dir, "click Menu LoadScene Map1", "wait 6", "wait 1.4", "key Space", "wait 2", "wait 1");
-        Assert.Contains("runner 36.12,10.70", screens[3]);
+        string[] screens = Run(dir, "click Menu LoadScene Map1", "wait 7", "wait 1.4", "key Space", "wait 2", "wait 1");
+        Assert.Contains("runner 42.12,10.70", screens[3]);
         Assert.Contains("coins=5", File.ReadAllText(dir + "/PlayerPrefs.txt"));
         Assert.Contains("shown: DeathParticles |", screens[6]);
-        Assert.Contains("Score: 53\n  AllCoins: 5\n  RunCoins: +5\n  fill 0.76 |  shown: DeathParticles DeathWindow", screens[7]);
+        Assert.Contains("Score: 59\n  AllCoins: 5\n  RunCoins: +5\n  fill 0.84 |  shown: DeathParticles DeathWindow", screens[7]);
     }
 
     [Fact]
     public void StoneFallsRollsStopsAndGoes()
     {
-        string[] screens = Run(Dir(), "click Menu LoadScene Map1", "wait 2.5", "wait 1", "wait 3", "wait 3");
-        Assert.Contains("stone@9.1,30.0", screens[3]);
-        Assert.Contains("stone@14.1,25.0", screens[4]);
-        Assert.Contains("stone@25.0,1.0", screens[5]);
+        string[] screens = Run(Dir(), "click Menu LoadScene Map1", "wait 4", "wait 1", "wait 3", "wait 3");
+        Assert.Contains("stone@17.9,29.8", screens[3]);
+        Assert.Contains("stone@22.9,23.1", screens[4]);
+        Assert.Contains("stone@33.0,1.0", screens[5]);
         Assert.DoesNotContain("stone@", screens[6]);
     }
 
     [Fact]
     public void CameraFollowsMapGrowsAndTheWallStopsTheRunner()
     {
-        string[] screens = Run(Dir(), "click Menu LoadScene Map1", "wait 2.5", "wait 6", "wait 1");
+        string[] screens = Run(Dir(), "click Menu LoadScene Map1", "wait 2.5", "wait 7", "wait 1");
         Assert.Contains("runner 15.12,1.12 camera 14.49,1.12 chunks 14,43 ", screens[3]);
-        Assert.Contains("runner 47.04,1.12 camera 47.04,1.13 chunks 43,72 ", screens[4]);
-        Assert.Contains("runner 47.04,", screens[5]);
+        Assert.Contains("runner 53.04,1.12 camera 53.04,1.13 chunks 43,72 ", screens[4]);
+        Assert.Contains("runner 53.04,", screens[5]);
     }
 
     [Fact]
