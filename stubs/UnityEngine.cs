@@ -397,7 +397,7 @@ public static class Physics
 
     static List<Collider> Colliders() => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).ToList();
 
-    static bool Overlap(Collider a, Collider b) => Enumerable.Range(0, 3).All(i => a.Min(i) < b.Max(i) && b.Min(i) < a.Max(i));
+    static bool Overlap(Collider a, Collider b, int axis) => a.Min(axis) < b.Max(axis) && b.Min(axis) < a.Max(axis);
 
     // The nearest collider along the ray within maxDistance, leaving out the colliders that hold the ray's start;
     // a ray along an axis divides by zero into infinities, which keep or drop the box as its slab holds the start.
@@ -433,7 +433,7 @@ public static class Physics
             float from = t.position.y;
             body.velocity += new Vector3(0, -9.81f * Time.deltaTime);
             t.position += body.velocity * Time.deltaTime;
-            foreach (Collider c in colliders.Where(c => !c.isTrigger && c != own && c.Min(0) < own.Max(0) && own.Min(0) < c.Max(0)))
+            foreach (Collider c in colliders.Where(c => !c.isTrigger && c != own && Overlap(c, own, 0)))
             {
                 if (from >= c.Max(1) && own.Min(1) < c.Max(1))
                 {
@@ -445,7 +445,7 @@ public static class Physics
         HashSet<(Collider, Collider)> now = new HashSet<(Collider, Collider)>();
         for (int i = 0; i < colliders.Count; i++)
         {
-            foreach (Collider b in colliders.Skip(i + 1).Where(b => (colliders[i].isTrigger || b.isTrigger) && Overlap(colliders[i], b)))
+            foreach (Collider b in colliders.Skip(i + 1).Where(b => (colliders[i].isTrigger || b.isTrigger) && Enumerable.Range(0, 3).All(axis => Overlap(colliders[i], b, axis))))
             {
                 Collider a = colliders[i];
                 if (now.Add((a, b)) && !touching.Contains((a, b)))
