@@ -104,7 +104,7 @@ public class Player : MonoBehaviour
 
     private void FixedUpdate()
     {
-        PlayerRigid.velocity = new Vector3((1 * speed) *stoper, PlayerRigid.velocity.y - 0.2f, 0);
+        PlayerRigid.velocity = new Vector3(speed * stoper, PlayerRigid.velocity.y - 0.2f, 0);
     }
 
     public bool doubleJump;

@@ -50,11 +50,11 @@ public class UIInGame : MonoBehaviour
         score = Player.position.x;
         coins.text = PlayerData.coins + "";
 
-        DScoreText.text = score.ToString("f0")+"";
+        DScoreText.text = score.ToString("f0");
         DCoinsText.text = PlayerData.coins + "";
         DcoinsCurrentText.text = "+" + UIInGame.coinsCurrent;
 
-        WScoreText.text = score.ToString("f0") + "";
+        WScoreText.text = score.ToString("f0");
         WCoinsText.text = PlayerData.coins + "";
         WcoinsCurrentText.text = "+" + UIInGame.coinsCurrent;
 
